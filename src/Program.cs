@@ -129,9 +129,9 @@ namespace Setup
                 {
                     DataSet ds = new DataSet();
 
-                    // Any exception from reading the XML or from ReadDataSet ends the whole setup
-                    // here, after one message. ReadDataSet shows its own specific message before
-                    // it throws.
+                    // Any exception from reading the XML or from ReadDataSet is reported here with
+                    // one message, and setup goes on with the defaults. ReadDataSet shows its own
+                    // specific message before it throws.
                     try
                     {
                         XmlReaderSettings settings = new XmlReaderSettings();
@@ -151,8 +151,6 @@ namespace Setup
                     {
                         MessageBox.Show("Invalid script file. Using Defaults.", "Setup for " + LicenseForm.VersionName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         uninstallOldSDK = InstallSDK.QUERY;
-
-                        return;
                     }
 
                 }
@@ -347,7 +345,7 @@ namespace Setup
                                 }
 
                                 //Uninstall previous eBUS SDK installation
-                                cmdProc = Process.Start("PDUninstall.exe", "-log" + '"' + InstallationOptions.logPath.Replace("\"", "") + '"');
+                                cmdProc = Process.Start("PDUninstall.exe", "-log" + '"' + uninstallOldSDKLogFile.Replace("\"", "") + '"');
 
                                 //Add to automatic running process at startup, required when restart needed for uninstall steps
                                 //admin privledges are required to setup this key
@@ -571,8 +569,8 @@ namespace Setup
         /// Reads the install script into the static options. Each table counts only when it has
         /// exactly one row, and column order does not matter. Every step table must have an Execute
         /// of "yes" or "no" (PleoraUninstallOldSDK also accepts "query"). A missing table, a
-        /// missing Execute or any other value shows a message and throws, which makes Main stop
-        /// setup.
+        /// missing Execute or any other value shows a message and throws, which makes Main go on
+        /// with the defaults.
         /// </summary>
         private static void ReadDataSet(DataSet ds)
         {

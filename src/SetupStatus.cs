@@ -835,8 +835,7 @@ namespace Setup
                 }
                 else
                 {
-                    // On a 32-bit OS this path is built from programsPath_x86.
-                    psInfo.Arguments = @"/C ftype ViVAL09=" + programsPath_x86 + @"\PaxscanL09\ViVA\viva64.exe %1";
+                    psInfo.Arguments = @"/C ftype ViVAL09=" + programsPath + @"\PaxscanL09\ViVA\viva64.exe %1";
                     p2.StartInfo = psInfo;
                     p2.Start();
                 }
@@ -862,11 +861,11 @@ namespace Setup
                     Program.iniUpdatesLogFile = InstallationOptions.logPath;
                 }
                 bool fail = false;
-                // Files in the list that do not exist are skipped without notice. If none exist
+                // Folders in the list that do not exist are skipped without notice. If none exist
                 // the step still reports "Success".
                 foreach (String file in InstallationOptions.iniFileList)
                 {
-                    if (File.Exists(file))
+                    if (Directory.Exists(file))
                     {
                         // The first three arguments are passed as fixed text, followed by the
                         // quoted INI path and a quoted "-log<path>" token.
@@ -972,18 +971,16 @@ namespace Setup
                     }
                 }
 
-                // finalStatusLabel is made visible only on this path. The stop and cancel paths
-                // set its text but leave it hidden.
-                finalStatusLabel.Visible = true;
                 finalStatusLabel.Text = "Installation Complete";
                 finishedInstall();
             }
         }
         /// <summary>
-        /// Enables close and cancel buttons, updates labels
+        /// Enables close and cancel buttons, updates labels and shows the final status
         /// </summary>
         public void finishedInstall()
         {
+            finalStatusLabel.Visible = true;
             closeButton.Enabled = true;
             cancelButton.Enabled = false;
 
