@@ -95,9 +95,47 @@ namespace Setup.Tests
             Environment.SetEnvironmentVariable("STANDIN_EXIT_" + tool, code.ToString());
         }
 
-        public void Script(String xml)
+        /// <summary>
+        /// Writes InstallScript.xml: the tables given, and for every other table one that turns
+        /// its step off, with no licence and no options window.
+        /// </summary>
+        public void Script(params String[] tables)
         {
+            String[] defaults =
+            {
+                "<L09InstallSteps><DisplayLicense>no</DisplayLicense><ShowOptionsWindow>no</ShowOptionsWindow></L09InstallSteps>",
+                "<PleoraUninstallOldSDK><Execute>no</Execute></PleoraUninstallOldSDK>",
+                "<VCPUninstall><Execute>no</Execute></VCPUninstall>",
+                "<PleoraInstallNewSDK><Execute>no</Execute></PleoraInstallNewSDK>",
+                "<ConfigureDriver><Execute>no</Execute></ConfigureDriver>",
+                "<PanelUpdate><Execute>no</Execute><NicIP>10.0.0.1</NicIP><SubNet>255.0.0.0</SubNet><PanelIP>10.0.0.2</PanelIP></PanelUpdate>",
+                "<JumboPacketConfig><Execute>no</Execute></JumboPacketConfig>",
+                "<InstallL09><Execute>no</Execute></InstallL09>",
+                "<IniUpdates><Execute>no</Execute></IniUpdates>",
+                "<ValidateInstall><Execute>no</Execute></ValidateInstall>",
+            };
+            String xml = String.Concat(defaults.Select(table => tables.FirstOrDefault(t => t.StartsWith(table.Substring(0, table.IndexOf('>') + 1))) ?? table));
             File.WriteAllText(Path.Combine(SetupDir, "InstallScript.xml"), "<InstallScript>" + xml + "</InstallScript>");
+        }
+
+        /// <summary>A file or folder as Program and SetupStatus name it: one name in the current folder.</summary>
+        public String Make(String name, bool folder)
+        {
+            String path = Path.Combine(SetupDir, name);
+            if (folder)
+            {
+                Directory.CreateDirectory(path);
+            }
+            else
+            {
+                File.WriteAllText(path, "");
+            }
+            return name;
+        }
+
+        public static String ExePath
+        {
+            get { return (String)typeof(LicenseForm).Assembly.GetType("Setup.Program").GetField("path1").GetValue(null); }
         }
 
         /// <summary>The stand-ins' lines: name and arguments.</summary>
