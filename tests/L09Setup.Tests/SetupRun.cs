@@ -56,7 +56,7 @@ namespace Setup.Tests
             if (!File.Exists("/Windows/System32/msiexec.exe"))
             {
                 Directory.CreateDirectory("/Windows/System32");
-                Process.Start("ln", "-s \"" + Stubs + "/standin\" /Windows/System32/msiexec.exe").WaitForExit();
+                Process.Start("ln", "-sf \"" + Stubs + "/standin\" /Windows/System32/msiexec.exe").WaitForExit();
             }
             Directory.SetCurrentDirectory(SetupDir);
 
