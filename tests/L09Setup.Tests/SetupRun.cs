@@ -241,7 +241,19 @@ namespace Setup.Tests
         public void Dispose()
         {
             Directory.SetCurrentDirectory(Path.GetTempPath());
-            Directory.Delete(Dir, true);
+            // The association commands are not waited for, and may still be writing the log.
+            SpinWait.SpinUntil(() =>
+            {
+                try
+                {
+                    Directory.Delete(Dir, true);
+                    return true;
+                }
+                catch (IOException)
+                {
+                    return false;
+                }
+            }, 5000);
         }
     }
 }

@@ -159,7 +159,10 @@ namespace Setup.Tests
                 Process.Start("chmod", "+x EBUPInstall.exe").WaitForExit();
                 run.Script("<PleoraInstallNewSDK><Execute>yes</Execute></PleoraInstallNewSDK>", "<ConfigureDriver><Execute>yes</Execute></ConfigureDriver>",
                     "<InstallL09><Execute>yes</Execute></InstallL09>");
-                run.Steps.Enqueue(SetupRun.Press<SetupStatus>("cancelButton"));
+                // Cancel is pressed while the driver install runs: the window's steps have begun once the
+                // uninstall label shows "Skipped".
+                run.Steps.Enqueue(form => form is SetupStatus && SetupRun.Find(form, "UnistallVCPStatusLabel").Text == "Skipped"
+                    && SetupRun.Find(form, "InstallDriverLabel").Text == "In Progress" && SetupRun.Press<SetupStatus>("cancelButton")(form));
                 run.CloseStatus();
 
                 run.Main();

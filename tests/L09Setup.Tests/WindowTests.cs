@@ -105,5 +105,19 @@ namespace Setup.Tests
                 Assert.Equal(2, asked);
             }
         }
+
+        [Theory]
+        [InlineData("0.0.0.0", true)]
+        [InlineData("255.255.255.255", true)]
+        [InlineData("1.2.3", false)]
+        [InlineData("1.2.3.4.5", false)]
+        [InlineData("1.2.3.256", false)]
+        [InlineData("1.2..4", false)]
+        [InlineData("1.2.3.+4", false)]
+        [InlineData("1.2.3. 4", false)]
+        public void OnlyADottedIPv4AddressIsValid(String ip, bool valid)
+        {
+            Assert.Equal(valid, InstallationOptions.validateIP(ip));
+        }
     }
 }
