@@ -22,7 +22,7 @@ namespace Setup.Tests
 
                 run.Main();
 
-                Assert.True(run.Messages.Count == 0, String.Join(" / ", run.Messages));
+                Assert.Empty(run.Messages);
                 Assert.Contains("licence terms", shown);
                 Assert.False(LicenseForm.agree);
                 Assert.Equal(new[] { "vcredist_x64_VS2010 /q", "PDUninstall -query -log" + run.AppData + @"\VCPInstall\Install.log" }, run.Log());
