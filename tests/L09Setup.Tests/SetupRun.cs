@@ -25,6 +25,7 @@ namespace Setup.Tests
         public const String Layers = @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\AppCompatFlags\Layers";
 
         static readonly String Stubs = FindStubs();
+        static readonly Type Program = typeof(LicenseForm).Assembly.GetType("Setup.Program");
         static readonly String RegistryRoot = Path.Combine(Path.GetTempPath(), "L09Setup.Tests-" + Process.GetCurrentProcess().Id);
 
         public readonly String Dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
@@ -74,7 +75,7 @@ namespace Setup.Tests
             Registry.CurrentUser.CreateSubKey(Layers);
 
             // Each run starts from the program's own defaults.
-            foreach (Type type in new[] { typeof(InstallationOptions), typeof(LicenseForm), typeof(LicenseForm).Assembly.GetType("Setup.Program") })
+            foreach (Type type in new[] { typeof(InstallationOptions), typeof(LicenseForm), Program })
             {
                 type.TypeInitializer.Invoke(null, null);
             }
@@ -119,7 +120,7 @@ namespace Setup.Tests
         }
 
         /// <summary>A file or folder as Program and SetupStatus name it: one name in the current folder.</summary>
-        public String Make(String name, bool folder)
+        public void Make(String name, bool folder)
         {
             String path = Path.Combine(SetupDir, name);
             if (folder)
@@ -130,12 +131,11 @@ namespace Setup.Tests
             {
                 File.WriteAllText(path, "");
             }
-            return name;
         }
 
         public static String ExePath
         {
-            get { return (String)typeof(LicenseForm).Assembly.GetType("Setup.Program").GetField("path1").GetValue(null); }
+            get { return (String)Program.GetField("path1").GetValue(null); }
         }
 
         /// <summary>The stand-ins' lines: name and arguments.</summary>
@@ -145,9 +145,8 @@ namespace Setup.Tests
             return File.Exists(log) ? File.ReadAllLines(log).ToList() : new List<String>();
         }
 
-        /// <summary>Agrees to the licence, presses Install and closes the status window when done.</summary>
+        /// <summary>Agrees to the licence; closes the status window when it is done.</summary>
         public SetupRun Agree() { Steps.Enqueue(Press<LicenseForm>("agreeButton")); return this; }
-        public SetupRun Install() { Steps.Enqueue(Press<InstallationOptions>("installButton")); return this; }
         public SetupRun CloseStatus()
         {
             Steps.Enqueue(form =>
@@ -167,7 +166,6 @@ namespace Setup.Tests
             });
             return this;
         }
-        public SetupRun Through() { return Agree().Install().CloseStatus(); }
 
         public static Func<Form, bool> Press<T>(String button) where T : Form
         {

@@ -39,10 +39,7 @@ namespace Setup.Tests
                 run.Steps.Enqueue(form =>
                 {
                     allChecked = form.Controls.OfType<CheckBox>().Count() == 8 && form.Controls.OfType<CheckBox>().All(c => c.Checked);
-                    SetupRun.Find(form, "nicIPTextBox").Text = "192.168.1.1";
-                    SetupRun.Find(form, "subNetTextBox").Text = "255.255.255.0";
-                    SetupRun.Find(form, "panelIPTextBox").Text = "192.168.1.2";
-                    return SetupRun.Press<InstallationOptions>("installButton")(form);
+                    return Addresses("192.168.1.1", "255.255.255.0", "192.168.1.2")(form);
                 });
                 run.CloseStatus();
 
