@@ -735,6 +735,13 @@ namespace Setup
                 }
             }
 
+            // install L09 software
+            if (doCancel)
+            {
+                finalStatusLabel.Text = "Installation Cancelled";
+                finishedInstall();
+                return;
+            }
             if (InstallationOptions.installVCP)
             {
                 // install vcp

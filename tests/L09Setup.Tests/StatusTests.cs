@@ -149,30 +149,32 @@ namespace Setup.Tests
             }
         }
 
-        [Fact]
-        public void CancelStopsBeforeTheNextStep()
+        [Theory]
+        [InlineData("EBUPInstall", "InstallDriverLabel", "ConfigureDriverLabel")]
+        [InlineData("JumboPacketConfig", "jumboPacketLabel", "InstallVCPLabel")]
+        public void CancelStopsBeforeTheNextStep(String tool, String running, String next)
         {
             using (SetupRun run = new SetupRun())
             {
-                File.Delete("EBUPInstall.exe");
-                File.WriteAllText("EBUPInstall.exe", "#!/bin/sh\nsleep 2\n");
-                Process.Start("chmod", "+x EBUPInstall.exe").WaitForExit();
+                File.Delete(tool + ".exe");
+                File.WriteAllText(tool + ".exe", "#!/bin/sh\nsleep 2\n");
+                Process.Start("chmod", "+x " + tool + ".exe").WaitForExit();
                 run.Script("<PleoraInstallNewSDK><Execute>yes</Execute></PleoraInstallNewSDK>", "<ConfigureDriver><Execute>yes</Execute></ConfigureDriver>",
-                    "<InstallL09><Execute>yes</Execute></InstallL09>");
-                // Cancel is pressed while the driver install runs: the window's steps have begun once the
+                    "<JumboPacketConfig><Execute>yes</Execute></JumboPacketConfig>", "<InstallL09><Execute>yes</Execute></InstallL09>");
+                // Cancel is pressed while the slow tool runs: the window's steps have begun once the
                 // uninstall label shows "Skipped".
                 run.Steps.Enqueue(form => form is SetupStatus && SetupRun.Find(form, "UnistallVCPStatusLabel").Text == "Skipped"
-                    && SetupRun.Find(form, "InstallDriverLabel").Text == "In Progress" && SetupRun.Press<SetupStatus>("cancelButton")(form));
+                    && SetupRun.Find(form, running).Text == "In Progress" && SetupRun.Press<SetupStatus>("cancelButton")(form));
                 run.CloseStatus();
 
                 run.Main();
 
-                Assert.Equal("Success", run.Status["InstallDriverLabel"]);
-                Assert.Equal("Cancelled", run.Status["ConfigureDriverLabel"]);
+                Assert.Equal("Success", run.Status[running]);
+                Assert.Equal("Cancelled", run.Status[next]);
                 Assert.Equal("Cancelled", run.Status["InstallVCPLabel"]);
                 Assert.Equal("Installation Cancelled", run.Status["finalStatusLabel"]);
                 Assert.True(run.FinalVisible);
-                Assert.DoesNotContain(run.Log(), line => line.StartsWith("EBUPConfigure64"));
+                Assert.DoesNotContain(run.Log(), line => line.StartsWith("L09Install"));
             }
         }
     }
