@@ -829,20 +829,20 @@ namespace Setup
                 {
                     if (installed32)
                     {
-                        psInfo.Arguments = @"/C ftype ViVAL09=" + programsPath_x86 + @"\PaxscanL09\ViVA\viva.exe %1";
+                        psInfo.Arguments = @"/C ftype ViVAL09=""" + programsPath_x86 + @"\PaxscanL09\ViVA\viva.exe"" ""%1""";
                         p2.StartInfo = psInfo;
                         p2.Start();
                     }
                     else
                     {
-                        psInfo.Arguments = @"/C ftype ViVAL09=" + programsPath + @"\PaxscanL09\ViVA\viva64.exe %1";
+                        psInfo.Arguments = @"/C ftype ViVAL09=""" + programsPath + @"\PaxscanL09\ViVA\viva64.exe"" ""%1""";
                         p2.StartInfo = psInfo;
                         p2.Start();
                     }
                 }
                 else
                 {
-                    psInfo.Arguments = @"/C ftype ViVAL09=" + programsPath + @"\PaxscanL09\ViVA\viva64.exe %1";
+                    psInfo.Arguments = @"/C ftype ViVAL09=""" + programsPath + @"\PaxscanL09\ViVA\viva.exe"" ""%1""";
                     p2.StartInfo = psInfo;
                     p2.Start();
                 }
