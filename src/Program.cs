@@ -377,6 +377,9 @@ namespace Setup
                                         compatKeyCurrentUser.SetValue(path1, "RUNASADMIN");
                                     }
                                 }
+                                key?.Close();
+                                compatKey?.Close();
+                                compatKeyCurrentUser?.Close();
 
                                 cmdProc.WaitForExit();
 

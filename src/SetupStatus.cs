@@ -1056,11 +1056,14 @@ namespace Setup
                     if ((displayName != null) && (displayName.Contains(c_name)))
                     {
                         guid = appKey.GetValue("UninstallString") as string;
+                        appKey.Close();
+                        registryKey.Close();
                         // In the native view the UninstallString is used without a null check and
                         // is assumed to contain '{'.
                         guid = guid.Substring(guid.LastIndexOf('{'));
                         return true;
                     }
+                    appKey.Close();
                 }
                 registryKey.Close();
             }
@@ -1076,6 +1079,8 @@ namespace Setup
                     if ((displayName != null) && (displayName.Contains(c_name)))
                     {
                         guid = appKey.GetValue("UninstallString") as string;
+                        appKey.Close();
+                        registryKey.Close();
                         // In the Wow6432Node view the whole UninstallString is kept when it has no
                         // '{', and guid stays null when the value is absent. Both cases still
                         // return true.
@@ -1085,6 +1090,7 @@ namespace Setup
                         }
                         return true;
                     }
+                    appKey.Close();
                 }
                 registryKey.Close();
             }
