@@ -14,12 +14,12 @@ namespace Setup
         /// Full path of this executable, also used as the value name for the RUNASADMIN
         /// compatibility entry.
         /// </summary>
-        public static String path1 = Application.ExecutablePath.ToString();
+        public static String exePath = Application.ExecutablePath;
         /// <summary>
         /// The path is quoted so the Run entry still launches correctly when the install folder
         /// contains spaces.
         /// </summary>
-        public static String path2 = "\"" + path1 + "\"";
+        public static String quotedExePath = "\"" + exePath + "\"";
 
         /// <summary>
         /// A named mutex lets only one copy of the installer run at a time, including a copy
@@ -98,10 +98,9 @@ namespace Setup
                 // like InstallScript.xml, the vcredist installers and PDUninstall.exe resolve.
                 // This matters when the Run key starts the program after a reboot with a different
                 // working directory.
-                string th = Application.ExecutablePath.ToString();
-                if (th.LastIndexOf('\\') != -1)
+                if (exePath.LastIndexOf('\\') != -1)
                 {
-                    Directory.SetCurrentDirectory(th.Substring(0, th.LastIndexOf('\\')));
+                    Directory.SetCurrentDirectory(exePath.Substring(0, exePath.LastIndexOf('\\')));
                 }
 
                 Application.EnableVisualStyles();
@@ -253,7 +252,7 @@ namespace Setup
 
                 // This removes the RUNASADMIN compatibility flag set for this executable before
                 // the reboot, looking first in HKLM and then in HKCU.
-                Program.DeleteRegKeyRunasAdmin("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion\\AppCompatFlags\\Layers", path1);
+                Program.DeleteRegKeyRunasAdmin("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion\\AppCompatFlags\\Layers", exePath);
 
 
               
@@ -365,16 +364,16 @@ namespace Setup
                                 // added only when that key exists.
                                 if (key != null && compatKey != null)
                                 {
-                                    key.SetValue("L09Setup.exe", path2);
+                                    key.SetValue("L09Setup.exe", quotedExePath);
 
 
                                     // RUNASADMIN makes the program start elevated when the Run key
                                     // launches it after login.
-                                    compatKey.SetValue(path1, "RUNASADMIN");
+                                    compatKey.SetValue(exePath, "RUNASADMIN");
 
                                     if (compatKeyCurrentUser != null)
                                     {
-                                        compatKeyCurrentUser.SetValue(path1, "RUNASADMIN");
+                                        compatKeyCurrentUser.SetValue(exePath, "RUNASADMIN");
                                     }
                                 }
                                 key?.Close();
@@ -394,9 +393,9 @@ namespace Setup
                                         Program.DeleteRegKeySetup("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run");    // if not found or not 64 bit machine, check 32bit respistry
                                     }
 
-                                    if (!Program.DeleteRegKeyRunasAdmin("SOFTWARE\\Wow6432Node\\Microsoft\\Windows NT\\CurrentVersion\\AppCompatFlags\\Layers", path1))     //check for 64bit machine and see if exists in 32bit registry
+                                    if (!Program.DeleteRegKeyRunasAdmin("SOFTWARE\\Wow6432Node\\Microsoft\\Windows NT\\CurrentVersion\\AppCompatFlags\\Layers", exePath))     //check for 64bit machine and see if exists in 32bit registry
                                     {
-                                        Program.DeleteRegKeyRunasAdmin("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion\\AppCompatFlags\\Layers", path1);
+                                        Program.DeleteRegKeyRunasAdmin("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion\\AppCompatFlags\\Layers", exePath);
                                     }
 
 

@@ -471,7 +471,7 @@ namespace Setup
                             {
                                 rk = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
                             }
-                            // The AppCompatFlags\Layers entries mark Program.path1 as "RUNASADMIN"
+                            // The AppCompatFlags\Layers entries mark Program.exePath as "RUNASADMIN"
                             // for the machine and for the current user, so the relaunched setup
                             // runs elevated. The Layers key is created if only its parent exists.
                             RegistryKey rk2 = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\AppCompatFlags\Layers", true);
@@ -498,9 +498,9 @@ namespace Setup
                             {
                                 // The trailing " 3" is the argument setup receives when relaunched
                                 // after a -10 exit. The -5 branch passes " 2" instead.
-                                rk.SetValue("L09Setup.exe", Program.path2 + " 3");
-                                rk2.SetValue(Program.path1, "RUNASADMIN");
-                                rk3.SetValue(Program.path1, "RUNASADMIN");
+                                rk.SetValue("L09Setup.exe", Program.quotedExePath + " 3");
+                                rk2.SetValue(Program.exePath, "RUNASADMIN");
+                                rk3.SetValue(Program.exePath, "RUNASADMIN");
                             }
                             // "-t 0" restarts at once. The code after this block still runs and
                             // marks the install stopped while shutdown proceeds.
@@ -551,9 +551,9 @@ namespace Setup
                             }
                             if (rk != null && rk2 != null && rk3 != null)
                             {
-                                rk.SetValue("L09Setup.exe", Program.path2 + " 2");
-                                rk2.SetValue(Program.path1, "RUNASADMIN");
-                                rk3.SetValue(Program.path1, "RUNASADMIN");
+                                rk.SetValue("L09Setup.exe", Program.quotedExePath + " 2");
+                                rk2.SetValue(Program.exePath, "RUNASADMIN");
+                                rk3.SetValue(Program.exePath, "RUNASADMIN");
                             }
                             Process.Start("shutdown.exe", "-r -t 0");
                         }

@@ -135,7 +135,7 @@ namespace Setup.Tests
 
         public static String ExePath
         {
-            get { return (String)Program.GetField("path1").GetValue(null); }
+            get { return (String)Program.GetField("exePath").GetValue(null); }
         }
 
         /// <summary>The stand-ins' lines: name and arguments.</summary>
