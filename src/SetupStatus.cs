@@ -461,46 +461,44 @@ namespace Setup
                             + "Restart Now?\r\nChoosing yes will restart your computer and restart this "
                             + "installation.", "Setup for " + LicenseForm.VersionName, MessageBoxButtons.YesNo) == DialogResult.Yes)
                         {
-                            string startupPath = Environment.GetFolderPath(Environment.SpecialFolder.Startup);
-
                             // Use the Run key under Wow6432Node when it exists, otherwise the
                             // native one. The value written there relaunches setup once after the
                             // reboot.
-                            RegistryKey rk = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Wow6432Node\\Microsoft\\Windows\\CurrentVersion\\Run", true);
-                            if (rk == null)
+                            RegistryKey runKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Wow6432Node\\Microsoft\\Windows\\CurrentVersion\\Run", true);
+                            if (runKey == null)
                             {
-                                rk = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
+                                runKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
                             }
                             // The AppCompatFlags\Layers entries mark Program.exePath as "RUNASADMIN"
                             // for the machine and for the current user, so the relaunched setup
                             // runs elevated. The Layers key is created if only its parent exists.
-                            RegistryKey rk2 = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\AppCompatFlags\Layers", true);
-                            if (rk2 == null)
+                            RegistryKey compatKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\AppCompatFlags\Layers", true);
+                            if (compatKey == null)
                             {
-                                rk2 = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\AppCompatFlags", true);
-                                if (rk2 != null)
+                                compatKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\AppCompatFlags", true);
+                                if (compatKey != null)
                                 {
-                                    rk2 = rk2.CreateSubKey("Layers");
+                                    compatKey = compatKey.CreateSubKey("Layers");
                                 }
                             }
-                            RegistryKey rk3 = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\AppCompatFlags\Layers", true);
-                            if (rk3 == null)
+                            RegistryKey compatKeyCurrentUser = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\AppCompatFlags\Layers", true);
+                            if (compatKeyCurrentUser == null)
                             {
-                                rk3 = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\AppCompatFlags", true);
-                                if (rk3 != null)
+                                compatKeyCurrentUser = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\AppCompatFlags", true);
+                                if (compatKeyCurrentUser != null)
                                 {
-                                    rk3 = rk3.CreateSubKey("Layers");
+                                    compatKeyCurrentUser = compatKeyCurrentUser.CreateSubKey("Layers");
                                 }
                             }
                             // The keys are written only when all three could be opened. If any is
                             // missing, the machine still reboots but setup is not relaunched.
-                            if (rk != null && rk2 != null && rk3 != null)
+                            if (runKey != null && compatKey != null && compatKeyCurrentUser != null)
                             {
                                 // The trailing " 3" is the argument setup receives when relaunched
                                 // after a -10 exit. The -5 branch passes " 2" instead.
-                                rk.SetValue("L09Setup.exe", Program.quotedExePath + " 3");
-                                rk2.SetValue(Program.exePath, "RUNASADMIN");
-                                rk3.SetValue(Program.exePath, "RUNASADMIN");
+                                runKey.SetValue("L09Setup.exe", Program.quotedExePath + " 3");
+                                compatKey.SetValue(Program.exePath, "RUNASADMIN");
+                                compatKeyCurrentUser.SetValue(Program.exePath, "RUNASADMIN");
                             }
                             // "-t 0" restarts at once. The code after this block still runs and
                             // marks the install stopped while shutdown proceeds.
@@ -524,36 +522,34 @@ namespace Setup
                             + "Restart Now?\r\nChoosing yes will restart your computer and restart this "
                             + "installation.", "Setup for " + LicenseForm.VersionName, MessageBoxButtons.YesNo) == DialogResult.Yes)
                         {
-                            string startupPath = Environment.GetFolderPath(Environment.SpecialFolder.Startup);
-
-                            RegistryKey rk = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Wow6432Node\\Microsoft\\Windows\\CurrentVersion\\Run", true);
-                            if (rk == null)
+                            RegistryKey runKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Wow6432Node\\Microsoft\\Windows\\CurrentVersion\\Run", true);
+                            if (runKey == null)
                             {
-                                rk = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
+                                runKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
                             }
-                            RegistryKey rk2 = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\AppCompatFlags\Layers", true);
-                            if (rk2 == null)
+                            RegistryKey compatKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\AppCompatFlags\Layers", true);
+                            if (compatKey == null)
                             {
-                                rk2 = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\AppCompatFlags", true);
-                                if (rk2 != null)
+                                compatKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\AppCompatFlags", true);
+                                if (compatKey != null)
                                 {
-                                    rk2 = rk2.CreateSubKey("Layers");
+                                    compatKey = compatKey.CreateSubKey("Layers");
                                 }
                             }
-                            RegistryKey rk3 = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\AppCompatFlags\Layers", true);
-                            if (rk3 == null)
+                            RegistryKey compatKeyCurrentUser = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\AppCompatFlags\Layers", true);
+                            if (compatKeyCurrentUser == null)
                             {
-                                rk3 = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\AppCompatFlags", true);
-                                if (rk3 != null)
+                                compatKeyCurrentUser = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\AppCompatFlags", true);
+                                if (compatKeyCurrentUser != null)
                                 {
-                                    rk3 = rk3.CreateSubKey("Layers");
+                                    compatKeyCurrentUser = compatKeyCurrentUser.CreateSubKey("Layers");
                                 }
                             }
-                            if (rk != null && rk2 != null && rk3 != null)
+                            if (runKey != null && compatKey != null && compatKeyCurrentUser != null)
                             {
-                                rk.SetValue("L09Setup.exe", Program.quotedExePath + " 2");
-                                rk2.SetValue(Program.exePath, "RUNASADMIN");
-                                rk3.SetValue(Program.exePath, "RUNASADMIN");
+                                runKey.SetValue("L09Setup.exe", Program.quotedExePath + " 2");
+                                compatKey.SetValue(Program.exePath, "RUNASADMIN");
+                                compatKeyCurrentUser.SetValue(Program.exePath, "RUNASADMIN");
                             }
                             Process.Start("shutdown.exe", "-r -t 0");
                         }
