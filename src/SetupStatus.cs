@@ -208,16 +208,16 @@ namespace Setup
                     }
                     // The quotes wrap the whole "-log<path>" token, so a log path containing
                     // spaces reaches the tool as a single argument.
-                    Process x = Process.Start("PSUninstall.exe", "\"-log" + Program.uninstallOldVCPLogFile + "\"");
+                    Process uninstallProcess = Process.Start("PSUninstall.exe", "\"-log" + Program.uninstallOldVCPLogFile + "\"");
                     // Poll in 5 ms slices and pump messages between them. This keeps the window
                     // repainting and the Cancel button clickable while the external tool runs.
-                    while (!x.WaitForExit(5))
+                    while (!uninstallProcess.WaitForExit(5))
                     {
                         Application.DoEvents();
                         System.Threading.Thread.Sleep(1);
                     }
 
-                    if (x.ExitCode != 0)
+                    if (uninstallProcess.ExitCode != 0)
                     {
                         UnistallVCPStatusLabel.Text = "Failed";
                         UnistallVCPStatusLabel.ForeColor = Color.Red;
@@ -225,7 +225,7 @@ namespace Setup
                         // A failed uninstall only stops the install if the user answers No.
                         // Answering Yes continues and records the failure for the final status
                         // below.
-                        if (MessageBox.Show("Received Error " + x.ExitCode.ToString() + " when trying to uninstall of previous installations." + "  Continue with installation?", "Setup for " + LicenseForm.VersionName, MessageBoxButtons.YesNo) == DialogResult.No)
+                        if (MessageBox.Show("Received Error " + uninstallProcess.ExitCode.ToString() + " when trying to uninstall of previous installations." + "  Continue with installation?", "Setup for " + LicenseForm.VersionName, MessageBoxButtons.YesNo) == DialogResult.No)
                         {
                             finalStatusLabel.Text = "Installation Stopped";
                             doCancel = true;
@@ -242,21 +242,19 @@ namespace Setup
                 // uninstall paxscan vcp L09
                 if (checkInstalled("Paxscan Virtual CP L09", out uninstallId))
                 {
-                    Process x = Process.Start(@"C:\Windows\System32\msiexec.exe", @"/q /x " + uninstallId);
-                    while (!x.WaitForExit(5))
+                    Process uninstallProcess = Process.Start(@"C:\Windows\System32\msiexec.exe", @"/q /x " + uninstallId);
+                    while (!uninstallProcess.WaitForExit(5))
                     {
-                        Application.DoEvents();
-                        // Same wait as the other loops, with an extra message pump on each pass.
                         Application.DoEvents();
                         System.Threading.Thread.Sleep(1);
                     }
 
-                    if (x.ExitCode != 0)
+                    if (uninstallProcess.ExitCode != 0)
                     {
                         UnistallVCPStatusLabel.Text = "Failed";
                         UnistallVCPStatusLabel.ForeColor = Color.Red;
 
-                        if (MessageBox.Show("Received Error " + x.ExitCode.ToString() + " when trying to uninstall of previous installations." + "  Continue with installation?", "Setup for " + LicenseForm.VersionName, MessageBoxButtons.YesNo) == DialogResult.No)
+                        if (MessageBox.Show("Received Error " + uninstallProcess.ExitCode.ToString() + " when trying to uninstall of previous installations." + "  Continue with installation?", "Setup for " + LicenseForm.VersionName, MessageBoxButtons.YesNo) == DialogResult.No)
                         {
                             finalStatusLabel.Text = "Installation Stopped";
                             doCancel = true;
@@ -273,19 +271,19 @@ namespace Setup
                 // uninstall paxscanGigESupport64
                 if (checkInstalled("PaxscanGigESupport64", out uninstallId))
                 {
-                    Process x = Process.Start(@"C:\Windows\System32\msiexec.exe", @"/q /x " + uninstallId);
-                    while (!x.WaitForExit(5))
+                    Process uninstallProcess = Process.Start(@"C:\Windows\System32\msiexec.exe", @"/q /x " + uninstallId);
+                    while (!uninstallProcess.WaitForExit(5))
                     {
                         Application.DoEvents();
                         System.Threading.Thread.Sleep(1);
                     }
 
-                    if (x.ExitCode != 0)
+                    if (uninstallProcess.ExitCode != 0)
                     {
                         UnistallVCPStatusLabel.Text = "Failed";
                         UnistallVCPStatusLabel.ForeColor = Color.Red;
 
-                        if (MessageBox.Show("Received Error " + x.ExitCode.ToString() + " when trying to uninstall of previous installations." + "  Continue with installation?", "Setup for " + LicenseForm.VersionName, MessageBoxButtons.YesNo) == DialogResult.No)
+                        if (MessageBox.Show("Received Error " + uninstallProcess.ExitCode.ToString() + " when trying to uninstall of previous installations." + "  Continue with installation?", "Setup for " + LicenseForm.VersionName, MessageBoxButtons.YesNo) == DialogResult.No)
                         {
                             finalStatusLabel.Text = "Installation Stopped";
                             doCancel = true;
@@ -302,19 +300,19 @@ namespace Setup
                 // uninstall paxscanGigESupport
                 if (checkInstalled("PaxscanGigESupport", out uninstallId))
                 {
-                    Process x = Process.Start(@"C:\Windows\System32\msiexec.exe", @"/q /x " + uninstallId);
-                    while (!x.WaitForExit(5))
+                    Process uninstallProcess = Process.Start(@"C:\Windows\System32\msiexec.exe", @"/q /x " + uninstallId);
+                    while (!uninstallProcess.WaitForExit(5))
                     {
                         Application.DoEvents();
                         System.Threading.Thread.Sleep(1);
                     }
 
-                    if (x.ExitCode != 0)
+                    if (uninstallProcess.ExitCode != 0)
                     {
                         UnistallVCPStatusLabel.Text = "Failed";
                         UnistallVCPStatusLabel.ForeColor = Color.Red;
 
-                        if (MessageBox.Show("Received Error " + x.ExitCode.ToString() + " when trying to uninstall of previous installations." + "  Continue with installation?", "Setup for " + LicenseForm.VersionName, MessageBoxButtons.YesNo) == DialogResult.No)
+                        if (MessageBox.Show("Received Error " + uninstallProcess.ExitCode.ToString() + " when trying to uninstall of previous installations." + "  Continue with installation?", "Setup for " + LicenseForm.VersionName, MessageBoxButtons.YesNo) == DialogResult.No)
                         {
                             finalStatusLabel.Text = "Installation Stopped";
                             doCancel = true;
@@ -808,39 +806,39 @@ namespace Setup
                 }
 
                 // set vcpl09 file association
-                Process p2 = new Process();
+                Process assocProcess = new Process();
                 System.Diagnostics.ProcessStartInfo psInfo = new System.Diagnostics.ProcessStartInfo();
                 psInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 psInfo.FileName = "cmd.exe";
                 // assoc maps the .viv and .seq extensions to the ViVAL09 file type. ftype below
                 // sets the command that opens that type.
                 psInfo.Arguments = @"/C assoc .viv=ViVAL09";
-                p2.StartInfo = psInfo;
-                p2.Start();
+                assocProcess.StartInfo = psInfo;
+                assocProcess.Start();
                 psInfo.Arguments = @"/C assoc .seq=ViVAL09";
-                p2.StartInfo = psInfo;
-                p2.Start();
+                assocProcess.StartInfo = psInfo;
+                assocProcess.Start();
 
                 if (Environment.Is64BitOperatingSystem)
                 {
                     if (installed32)
                     {
                         psInfo.Arguments = @"/C ftype ViVAL09=""" + programsPath_x86 + @"\PaxscanL09\ViVA\viva.exe"" ""%1""";
-                        p2.StartInfo = psInfo;
-                        p2.Start();
+                        assocProcess.StartInfo = psInfo;
+                        assocProcess.Start();
                     }
                     else
                     {
                         psInfo.Arguments = @"/C ftype ViVAL09=""" + programsPath + @"\PaxscanL09\ViVA\viva64.exe"" ""%1""";
-                        p2.StartInfo = psInfo;
-                        p2.Start();
+                        assocProcess.StartInfo = psInfo;
+                        assocProcess.Start();
                     }
                 }
                 else
                 {
                     psInfo.Arguments = @"/C ftype ViVAL09=""" + programsPath + @"\PaxscanL09\ViVA\viva.exe"" ""%1""";
-                    p2.StartInfo = psInfo;
-                    p2.Start();
+                    assocProcess.StartInfo = psInfo;
+                    assocProcess.Start();
                 }
             }
 
