@@ -298,7 +298,7 @@ namespace Setup
                     cmdProc = Process.Start("PDUninstall.exe", "-query " + "\"" + "-log" + uninstallOldSDKLogFile.Replace("\"", "") + "\"");
                     cmdProc.WaitForExit();
 
-                    if ((cmdProc.ExitCode == 1))
+                    if (cmdProc.ExitCode == 1)
                     {
                         // This loop runs until the user declines the uninstall, confirms a cancel,
                         // or an uninstall error is answered. Answering No to "cancel the install?"
@@ -614,7 +614,7 @@ namespace Setup
 
                         else if (table.Columns[i].ColumnName.Equals("SystemLogFile"))
                         {
-                            String s = (string)table.Rows[0][i].ToString();
+                            String s = table.Rows[0][i].ToString();
 
                             if (s.Length > 0)
                             {
@@ -679,7 +679,7 @@ namespace Setup
 
                         if (table.Columns[i].ColumnName.Equals("LogFile"))
                         {
-                            uninstallOldSDKLogFile = (string)table.Rows[0][i].ToString();
+                            uninstallOldSDKLogFile = table.Rows[0][i].ToString();
                         }
 
                     }
@@ -712,7 +712,7 @@ namespace Setup
 
                         if (table.Columns[i].ColumnName.Equals("LogFile"))
                         {
-                            uninstallOldVCPLogFile = (string)table.Rows[0][i].ToString();
+                            uninstallOldVCPLogFile = table.Rows[0][i].ToString();
                         }
 
                     }
@@ -746,7 +746,7 @@ namespace Setup
 
                         if (table.Columns[i].ColumnName.Equals("LogFile"))
                         {
-                            installEBUSLogFile = (string)table.Rows[0][i].ToString();
+                            installEBUSLogFile = table.Rows[0][i].ToString();
                         }
 
                     }
@@ -779,7 +779,7 @@ namespace Setup
 
                         if (table.Columns[i].ColumnName.Equals("LogFile"))
                         {
-                            configureDriverLogFile = (string)table.Rows[0][i].ToString();
+                            configureDriverLogFile = table.Rows[0][i].ToString();
                         }
 
                     }
@@ -816,7 +816,7 @@ namespace Setup
 
                         if (table.Columns[i].ColumnName.Equals("NicIP"))
                         {
-                            String s = (string)table.Rows[0][i].ToString();
+                            String s = table.Rows[0][i].ToString();
 
                             // An IP that fails validation throws straight away instead of just
                             // lowering the count.
@@ -834,7 +834,7 @@ namespace Setup
 
                         if (table.Columns[i].ColumnName.Equals("SubNet"))
                         {
-                            String s = (string)table.Rows[0][i].ToString();
+                            String s = table.Rows[0][i].ToString();
 
                             if (InstallationOptions.validateIP(s))
                             {
@@ -852,7 +852,7 @@ namespace Setup
 
                         if (table.Columns[i].ColumnName.Equals("PanelIP"))
                         {
-                            String s = (string)table.Rows[0][i].ToString();
+                            String s = table.Rows[0][i].ToString();
 
                             if (InstallationOptions.validateIP(s))
                             {
@@ -868,7 +868,7 @@ namespace Setup
 
                         if (table.Columns[i].ColumnName.Equals("LogFile"))
                         {
-                            updateFWLogFile = (string)table.Rows[0][i].ToString();
+                            updateFWLogFile = table.Rows[0][i].ToString();
                         }
 
                     }
@@ -906,7 +906,7 @@ namespace Setup
 
                         if (table.Columns[i].ColumnName.Equals("LogFile"))
                         {
-                            jumboPacketLogFile = (string)table.Rows[0][i].ToString();
+                            jumboPacketLogFile = table.Rows[0][i].ToString();
                         }
 
                     }
@@ -969,7 +969,7 @@ namespace Setup
 
                         if (table.Columns[i].ColumnName.Equals("LogFile"))
                         {
-                            l09InstallLogFile = (string)table.Rows[0][i].ToString();
+                            l09InstallLogFile = table.Rows[0][i].ToString();
                         }
 
                     }
@@ -1027,7 +1027,7 @@ namespace Setup
 
                         if (table.Columns[i].ColumnName.Equals("LogFile"))
                         {
-                            iniUpdatesLogFile = (string)table.Rows[0][i].ToString();
+                            iniUpdatesLogFile = table.Rows[0][i].ToString();
                         }
 
                     }
@@ -1085,13 +1085,13 @@ namespace Setup
                         {
                             // A Mode that is not a number throws here without its own message, and
                             // Main reports the script as invalid.
-                            InstallationOptions.modeVal = (Convert.ToInt32(table.Rows[0][i].ToString()));
+                            InstallationOptions.modeVal = Convert.ToInt32(table.Rows[0][i].ToString());
 
                         }
 
                         if (table.Columns[i].ColumnName.Equals("LogFile"))
                         {
-                            validateInstallLogFile = (string)table.Rows[0][i].ToString();
+                            validateInstallLogFile = table.Rows[0][i].ToString();
                         }
 
                     }
