@@ -1008,9 +1008,9 @@ namespace Setup
                             // but ";;" in the middle queues an empty entry.
                             while (s.Length > 0)
                             {
-                                int i1 = s.IndexOf(';');
+                                int separatorIndex = s.IndexOf(';');
 
-                                if (i1 == -1)
+                                if (separatorIndex == -1)
                                 {
 
                                     InstallationOptions.iniFileList.Enqueue(s);
@@ -1019,8 +1019,8 @@ namespace Setup
                                 }
                                 else
                                 {
-                                    InstallationOptions.iniFileList.Enqueue(s.Substring(0, i1));
-                                    s = s.Substring(i1+1);
+                                    InstallationOptions.iniFileList.Enqueue(s.Substring(0, separatorIndex));
+                                    s = s.Substring(separatorIndex+1);
                                 }
                             }
                         }
